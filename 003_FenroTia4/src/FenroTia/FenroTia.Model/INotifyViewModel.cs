@@ -1,0 +1,7 @@
+namespace FenroTia.Model
+{
+    public interface INotifyViewModel
+    {
+        void notify();
+    }
+}

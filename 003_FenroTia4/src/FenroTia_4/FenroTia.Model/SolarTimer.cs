@@ -1,0 +1,6 @@
+namespace FenroTia.Model
+{
+    public class SolarTimer
+    {
+    }
+}

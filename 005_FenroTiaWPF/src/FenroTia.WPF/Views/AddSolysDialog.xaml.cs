@@ -1,0 +1,63 @@
+using System.ComponentModel;
+using System.Windows;
+using Microsoft.Practices.ServiceLocation;
+using FenroTia.WPF.ViewModel;
+using FenroTia.HelperClasses;
+using FenroTia.Infrastructure.Factory;
+
+namespace FenroTia.WPF.Views
+{
+    /// <summary>
+    /// Interaction logic for AddSolysDialog.xaml
+    /// </summary>
+    public partial class AddSolysDialog : Window
+    {
+        private SolysSystemListViewModel _viewModel;
+        private Window _dialogBox;
+
+        public AddSolysDialog(AddSolysDialogViewModel context)
+        {
+            DataContext = context;
+            context.OnAddSerialPort += OnAddSolys;
+            context.OnAddTcpPort += OnAddSolys;
+            context.TcpServerName = "<Servername>";
+            context.SolysNetworkCollection.Clear();
+            context.SolysNetworkCollectionTemp.Clear();
+            context.NewNetworkItem = string.Empty;
+            context.OnAddSolysCancel += OnAddSolys;
+            context.UpdateSerialList();
+            InitializeComponent();
+        }
+
+        public void OnAddSolys(object sender, System.EventArgs args)
+        {
+            Close();
+        }
+
+        private void SolysList_Click(object sender, RoutedEventArgs e)
+        {
+            var worker = new BackgroundWorker();
+            worker.DoWork += delegate
+            {
+                var mainViewModel = ServiceLocator.Current.GetInstance<MainViewModel>();
+                _viewModel = new SolysSystemListViewModel(mainViewModel);
+                string zeroConfAddress = GeneralHelpers.ReadSetting("ZeroconfResolver.Protocol","_solysstatus._tcp.local");
+                _viewModel.UpdateSerialList();
+            };
+            worker.RunWorkerCompleted += delegate
+            {
+                BusyBar.IsBusy = false;
+                _dialogBox = new SolysSystemList(_viewModel);
+                var dialogResult = _dialogBox.ShowDialog();
+                if (dialogResult.HasValue && dialogResult == true && dialogResult == true)
+                {
+                    ((AddSolysDialogViewModel) DataContext).TcpServerName = _viewModel.SolysSelected.name;
+                    ((AddSolysDialogViewModel) DataContext).TcpServerIpAddress = _viewModel.SolysSelected.ip;
+                }
+            };
+            BusyBar.IsBusy = true;
+            worker.RunWorkerAsync();
+        }
+
+    }
+}
