@@ -176,11 +176,11 @@ namespace FenroTia.Resources
 				return Resource.ResourceManager.GetString("MainWindow_Title", Resource.resourceCulture);
 			}
 		}
-		public static string MovingDueToEncoderFailure
+		public static string Status_MovingDueToEncoderFailure
 		{
 			get
 			{
-				return Resource.ResourceManager.GetString("MovingDueToEncoderFailure", Resource.resourceCulture);
+				return Resource.ResourceManager.GetString("Status_MovingDueToEncoderFailure", Resource.resourceCulture);
 			}
 		}
 		public static string Status_AcceptingMotionCommands

@@ -26,7 +26,7 @@ namespace FenroTia.Model
                 return "";
             }
 
-            set { }
+            set { _response = value; }
         }
     }
 }

@@ -1,0 +1,8 @@
+namespace FenroTia.Model
+{
+    public interface ISolarCommand
+    {
+        string request { get; }
+        string response { get; set; }
+    }
+}
