@@ -75,6 +75,16 @@ namespace FenroTia.Tests
             tracker.PropertyChanged += (sender, e) => _names.Add(e.PropertyName);
         }
 
+        public static bool Eventually(Func<bool> condition, int seconds = 10)
+        {
+            var end = DateTime.UtcNow.AddSeconds(seconds);
+            while (!condition() && DateTime.UtcNow < end)
+            {
+                Thread.Sleep(100);
+            }
+            return condition();
+        }
+
         public bool WaitFor(string name, int seconds = 10)
         {
             var end = DateTime.UtcNow.AddSeconds(seconds);

@@ -17,6 +17,10 @@ namespace FenroTia.WPF.ViewModel
 
         public static void Cleanup()
         {
+            foreach (var solarSystem in ServiceLocator.Current.GetInstance<MainViewModel>().SolarController.SolarSystems)
+            {
+                solarSystem.Stop();
+            }
         }
     }
 }

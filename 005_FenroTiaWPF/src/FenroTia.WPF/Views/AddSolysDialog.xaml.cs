@@ -29,6 +29,11 @@ namespace FenroTia.WPF.Views
             InitializeComponent();
         }
 
+        private void NetworkList_DropDownOpened(object sender, System.EventArgs e)
+        {
+            ((AddSolysDialogViewModel) DataContext).DropDownOpened.Execute(null);
+        }
+
         public void OnAddSolys(object sender, System.EventArgs args)
         {
             Close();
@@ -51,8 +56,9 @@ namespace FenroTia.WPF.Views
                 var dialogResult = _dialogBox.ShowDialog();
                 if (dialogResult.HasValue && dialogResult == true && dialogResult == true)
                 {
-                    ((AddSolysDialogViewModel) DataContext).TcpServerName = _viewModel.SolysSelected.name;
-                    ((AddSolysDialogViewModel) DataContext).TcpServerIpAddress = _viewModel.SolysSelected.ip;
+                    ((AddSolysDialogViewModel) DataContext).NewNetworkItem = _viewModel.SolysSelected.name;
+                    ((AddSolysDialogViewModel) DataContext).SolysSelected = _viewModel.SolysSelected;
+                    ((AddSolysDialogViewModel) DataContext).AddTcpPort.Execute(null);
                 }
             };
             BusyBar.IsBusy = true;
