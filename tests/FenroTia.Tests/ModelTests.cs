@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Threading;
 using FenroTia.Model;
 using Xunit;
 
@@ -84,14 +83,6 @@ namespace FenroTia.Tests
             Assert.Equal("SOLYS1", showHostName.response);
             showHostName.response = ".hostname";
             Assert.Equal("", showHostName.response);
-        }
-
-        [Fact]
-        public void CommandWithoutReplyTimesOut()
-        {
-            var timedOut = new ManualResetEventSlim();
-            new SolarCommand(state => timedOut.Set());
-            Assert.True(timedOut.Wait(5000));
         }
     }
 }

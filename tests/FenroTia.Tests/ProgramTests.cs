@@ -3,8 +3,10 @@ using System.IO;
 using System.Linq;
 using FenroTia.Infrastructure.Boundary;
 using FenroTia.Infrastructure.Factory;
+using FenroTia.Infrastructure.Loggers;
 using FenroTia.Model;
 using FenroTia.WPF.ViewModel;
+using log4net.Core;
 using Xunit;
 
 namespace FenroTia.Tests
@@ -54,6 +56,23 @@ namespace FenroTia.Tests
             return _main.SolarSystems.Single(s => s.Port == port);
         }
 
+        private SerialViewModel View => (SerialViewModel)_main.CurrentViewModel;
+
+        private ISolarSystem AddTcp(string name, int port)
+        {
+            _dialog.NewNetworkItem = name;
+            _dialog.TcpPortNumber = port;
+            _dialog.AddTcpPort.Execute(null);
+            return Added(name);
+        }
+
+        private ISolarSystem AddSerial(string port)
+        {
+            _dialog.SerialPortSelected = port;
+            _dialog.AddSerialPort.Execute(null);
+            return Added(port);
+        }
+
         private static bool Stored(string port)
         {
             return SettingsFactory.GetSolarSystems().Any(s => (s.TcpSettings?.ServerName ?? s.SerialSettings.Port) == port);
@@ -79,10 +98,7 @@ namespace FenroTia.Tests
 
             using (new SolysDeviceProcess("SOLYS-NAMED", "--tcp 15202"))
             {
-                _dialog.NewNetworkItem = "localhost";
-                _dialog.TcpPortNumber = 15202;
-                _dialog.AddTcpPort.Execute(null);
-                var tracker = Added("localhost");
+                var tracker = AddTcp("localhost", 15202);
                 Assert.True(Stored("localhost"));
                 Assert.Same(tracker, _main.SelectedSolarSystem);
                 Assert.True(TrackerEvents.Eventually(() => tracker.SolarMessage.HostName == "SOLYS-NAMED"));
@@ -100,10 +116,8 @@ namespace FenroTia.Tests
             using (var pty = new PtyPair())
             using (new SolysDeviceProcess("SOLYS-PTY", "--serial " + pty.DeviceEnd))
             {
-                _dialog.SerialPortSelected = pty.ProgramEnd;
                 _dialog.Baudrate = 9600;
-                _dialog.AddSerialPort.Execute(null);
-                var tracker = Added(pty.ProgramEnd);
+                var tracker = AddSerial(pty.ProgramEnd);
                 Assert.Equal(9600, SettingsFactory.GetSolarSystems().Single(s => s.SerialSettings?.Port == pty.ProgramEnd).SerialSettings.Baudrate);
                 Assert.True(TrackerEvents.Eventually(() => tracker.SolarMessage.HostName == "SOLYS-PTY"));
                 _main.RemoveSolys.Execute(null);
@@ -141,10 +155,7 @@ namespace FenroTia.Tests
         {
             using (new SolysDeviceProcess("SOLYS-GONE", "--tcp 15204"))
             {
-                _dialog.NewNetworkItem = "localhost";
-                _dialog.TcpPortNumber = 15204;
-                _dialog.AddTcpPort.Execute(null);
-                var tracker = Added("localhost");
+                var tracker = AddTcp("localhost", 15204);
                 var events = new TrackerEvents(tracker);
                 Assert.True(events.WaitFor("SolarMessage"));
 
@@ -165,6 +176,97 @@ namespace FenroTia.Tests
             Assert.True(events.WaitFor("SolarCompleted"));
             Assert.False(tracker.SolarGD.ContinueReading);
             tracker.Start();
+        }
+
+        [Fact]
+        public void TrackerViewShowsStatusTextsErrorsAndStartStop()
+        {
+            var tracker = _main.SolarSystems.Single();
+            _main.SelectedSolarSystem = tracker;
+            var view = View;
+            Assert.True(TrackerEvents.Eventually(() => view.StatusCode == "Suntracking GPS clock sunsensor"));
+            Assert.Equal(new[] { "Suntracking GPS clock sunsensor", "Calculating sun position tracking", "Ref search\nOp auto\nValid GPS position\nAdjustment ok",
+                                 "Following sun", "In motion", "Moving due to encoder failure", "" },
+                         new[] { view.LedStatusCode, view.InstrumentStatus, view.InstrumentFlags,
+                                 view.AzimuthMotorStatus, view.AzimuthMotorFlags, view.ZenithMotorStatus, view.ZenithMotorFlags });
+            Assert.Equal("Collapsed", view.CommandsVisible);
+
+            var events = new TrackerEvents(tracker);
+            view.StartStop.Execute(null);
+            Assert.Equal("Start", view.btnStartStopContent);
+            Assert.True(events.WaitFor("SolarCompleted"));
+            view.StartStop.Execute(null);
+            Assert.Equal("Stop", view.btnStartStopContent);
+            Assert.True(events.WaitFor("SolarMessage"));
+
+            using (var pty = new PtyPair())
+            {
+                var device = new SolysDeviceProcess("SOLYS-WATCH", "--serial " + pty.DeviceEnd, ".status=0;SOLYS-WATCH;2026-12-10;12:00:00;180.5;45.2;44;CD;");
+                AddSerial(pty.ProgramEnd);
+                Assert.True(TrackerEvents.Eventually(() => view.StatusCode == "Suntracking stored"));
+                Assert.Equal(new[] { "Suntracking stored", "", "" }, new[] { view.LedStatusCode, view.InstrumentStatus, view.AzimuthMotorFlags });
+                Assert.True(string.IsNullOrEmpty(view.CommunicationInformation));
+                device.Dispose();
+                Assert.True(TrackerEvents.Eventually(() => !string.IsNullOrEmpty(view.CommunicationInformation)));
+                _main.RemoveSolys.Execute(null);
+            }
+        }
+
+        [Fact]
+        public void ShowHostNameShowsTheReplyClearEmptiesItAndNoReplyTimesOut()
+        {
+            using (var pty = new PtyPair())
+            {
+                var device = new SolysDeviceProcess("SOLYS-CMD", "--serial " + pty.DeviceEnd);
+                var tracker = AddSerial(pty.ProgramEnd);
+                var view = View;
+                var commands = (CommandsViewModel)view.CommandViewModel;
+                Assert.Equal("Visible", view.CommandsVisible);
+                var events = new TrackerEvents(tracker);
+                view.ShowHostName.Execute(null);
+                Assert.True(events.WaitFor("SolarCommand"));
+                Assert.Equal(".hostname=SOLYS-CMD\n", commands.CommandResponse);
+                commands.ClearCommands.Execute(null);
+                Assert.Equal("", commands.CommandResponse);
+
+                device.Dispose();
+                view.ShowHostName.Execute(null);
+                Assert.True(events.WaitFor("SolarCommandResponseTimeOut"));
+                Assert.Equal("", commands.CommandResponse);
+                _main.RemoveSolys.Execute(null);
+            }
+        }
+
+        [Fact]
+        public void WebPageOfTheSelectedTcpTrackerIsItsAddressOrElseItsName()
+        {
+            _main.SelectedSolarSystem = _main.SolarSystems.Single();
+            var browser = (SystemBrowserViewModel)View.SystemBrowserViewModel;
+            browser.BrowserTabItemSelected.Execute(null);
+            Assert.Equal(new Uri("http://127.0.0.1/"), browser.BrowserFrameSource);
+
+            AddTcp("localhost", 15299);
+            browser.BrowserTabItemSelected.Execute(null);
+            Assert.Equal(new Uri("http://localhost/"), browser.BrowserFrameSource);
+            _main.RemoveSolys.Execute(null);
+        }
+
+        [Fact]
+        public void LoggingSettingsReachEveryTrackerAndTheLogFiles()
+        {
+            var configuration = (ConfigurationViewModel)View.ConfigurationViewModel;
+            var logger = (StandardLogger)_main.SolarSystems.Single().Logger;
+            configuration.Logging = false;
+            Assert.Equal(Level.Off, logger.level);
+            Assert.False(SettingsFactory.GetLogging());
+            configuration.Logging = true;
+            Assert.Equal(Level.All, logger.level);
+            Assert.True(SettingsFactory.GetLogging());
+
+            var logPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            configuration.LogPath = logPath;
+            Assert.Equal(logPath, SettingsFactory.GetLogPath());
+            Assert.True(TrackerEvents.Eventually(() => File.Exists(Path.Combine(logPath, "LogInfo_SOLYS-MAIN.log"))));
         }
     }
 }

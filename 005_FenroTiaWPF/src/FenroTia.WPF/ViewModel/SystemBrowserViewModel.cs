@@ -96,7 +96,8 @@ namespace FenroTia.WPF.ViewModel
                 {
                     UriList.Add(new SystemBrowser()
                     {
-                        SystemName = serverName
+                        SystemName = serverName,
+                        Uri = new System.Uri("http://" + (string.IsNullOrEmpty(serverIpAddress) ? serverName : serverIpAddress) + "/")
                     });
                     BrowserFrameSource = UriList.Single(x => x.SystemName == serverName).Uri;
                 }
