@@ -83,7 +83,7 @@ namespace FenroTia.Tests
         {
             var tracker = (SolarTcp)Assert.Single(_main.SolarSystems);
             Assert.Equal("SOLYS-MAIN", ((TcpClientConnection)tracker.SolarGD).ServerName);
-            var view = (SerialViewModel)_main.CurrentViewModel;
+            var view = View;
             Assert.Same(tracker, view.SolarSerial);
             Assert.True(TrackerEvents.Eventually(() => view.SolarMessage.HostName == "SOLYS-MAIN"));
             Assert.Equal("Stop", view.btnStartStopContent);
