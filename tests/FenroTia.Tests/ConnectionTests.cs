@@ -1,4 +1,9 @@
+using System;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using FenroTia.Infrastructure.Boundary;
 using FenroTia.Infrastructure.Factory;
 using Xunit;
@@ -24,6 +29,34 @@ namespace FenroTia.Tests
                 Assert.Equal(new[] { ".hostname=SOLYS-TCP" }, tracker.SolarCommand.Response);
                 tracker.Stop();
             }
+        }
+
+        [Fact]
+        public void TcpTrackerPassesOnEveryLineOfARead()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var tracker = ConnectionFactory.GetSolarTcpConnection("SOLYS-LINES", "127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port, false);
+            var events = new TrackerEvents(tracker);
+            tracker.Start();
+            using (var client = listener.AcceptTcpClient())
+            {
+                Action<string> send = text =>
+                {
+                    var bytes = Encoding.ASCII.GetBytes(text);
+                    client.GetStream().Write(bytes, 0, bytes.Length);
+                };
+                // A line split across two reads, then two lines in one read
+                var status = string.Format(SolysDeviceProcess.Extended, "SOLYS-LINES");
+                send(status.Substring(0, 30));
+                Thread.Sleep(300);
+                send(status.Substring(30) + "\n.status=0;SOLYS-LINES;2026-12-10;12:00:00;180.5;45.2;44;CD;\n");
+                Assert.True(events.WaitFor("SolarMessage"));
+                Assert.True(events.WaitFor("SimpleSolarMessage"));
+                Assert.Equal("44", tracker.SimpleSolarMessage.StatusCode);
+                tracker.Stop();
+            }
+            listener.Stop();
         }
 
         [Fact]

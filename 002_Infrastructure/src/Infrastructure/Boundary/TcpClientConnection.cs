@@ -182,6 +182,7 @@ namespace FenroTia.Infrastructure.Boundary
             tcpstream.ReadTimeout = 3000;
                
             var timeout = 0;
+            var received = "";
             while (ContinueReading)
             {
                 try
@@ -189,19 +190,21 @@ namespace FenroTia.Infrastructure.Boundary
                     var readbytes = tcpstream.Read(asyncReadbuffer, 0, asyncReadbuffer.Length);
                     if (readbytes > 0)
                     {
-                        var message = Encoding.ASCII.GetString(asyncReadbuffer, 0, readbytes);
-                        if (!string.IsNullOrEmpty(message))
+                        var message = received + Encoding.ASCII.GetString(asyncReadbuffer, 0, readbytes);
+                        while (message.IndexOf('\n') != -1)
                         {
-                            var length = message.IndexOf('\n') == -1 ? 0 : message.IndexOf('\n');
-                            message = message.Substring(0, length);
-                            if (!string.IsNullOrEmpty(message))
+                            var length = message.IndexOf('\n');
+                            var line = message.Substring(0, length);
+                            message = message.Substring(length + 1);
+                            if (!string.IsNullOrEmpty(line))
                             {
                                 foreach (var observer in observers)
                                 {
-                                    observer.OnNext(message);
+                                    observer.OnNext(line);
                                 }
                             }
                         }
+                        received = message;
                         timeout = 0;
                     }
                     else
