@@ -204,7 +204,7 @@ namespace FenroTia.Infrastructure.Boundary
             }
 
             // Finally abort the thread
-            thread.Abort();
+            Thread.CurrentThread.Abort();
 
 
         }

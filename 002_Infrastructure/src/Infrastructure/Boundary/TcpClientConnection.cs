@@ -245,7 +245,7 @@ namespace FenroTia.Infrastructure.Boundary
                     observer.OnError(e);
                 }
             }
-            _thread.Abort();
+            Thread.CurrentThread.Abort();
         }
 
         /// <summary>
