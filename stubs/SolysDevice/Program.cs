@@ -106,23 +106,30 @@ namespace SolysDevice
             {
                 var command = new StringBuilder();
                 int b;
-                while (open && (b = input.ReadByte()) >= 0)
+                try
                 {
-                    command.Append((char)b);
-                    if (b != ';')
+                    while (open && (b = input.ReadByte()) >= 0)
                     {
-                        continue;
+                        command.Append((char)b);
+                        if (b != ';')
+                        {
+                            continue;
+                        }
+                        if (command.ToString().Trim() == ".show hostname;")
+                        {
+                            send(".hostname=" + _name);
+                            send(".ok;");
+                        }
+                        else
+                        {
+                            send(".error");
+                        }
+                        command.Clear();
                     }
-                    if (command.ToString().Trim() == ".show hostname;")
-                    {
-                        send(".hostname=" + _name);
-                        send(".ok;");
-                    }
-                    else
-                    {
-                        send(".error");
-                    }
-                    command.Clear();
+                }
+                catch (IOException)
+                {
+                    // the program reset the connection
                 }
                 open = false;
             }).Start();
