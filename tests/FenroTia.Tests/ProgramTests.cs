@@ -84,7 +84,7 @@ namespace FenroTia.Tests
             var tracker = (SolarTcp)Assert.Single(_main.SolarSystems);
             Assert.Equal("SOLYS-MAIN", ((TcpClientConnection)tracker.SolarGD).ServerName);
             var view = View;
-            Assert.Same(tracker, view.SolarSerial);
+            Assert.Same(tracker, view.SolarSystem);
             Assert.True(TrackerEvents.Eventually(() => view.SolarMessage.HostName == "SOLYS-MAIN"));
             Assert.Equal("Stop", view.btnStartStopContent);
         }
@@ -130,7 +130,7 @@ namespace FenroTia.Tests
             using (new SolysDeviceProcess("SOLYS-FOUND", "--tcp 15203 --mdns"))
             {
                 var list = new SolysSystemListViewModel(_main);
-                list.UpdateSerialList();
+                list.UpdateNetworkList();
                 Assert.Equal(new[] { "SOLYS-FOUND" }, list.SolysNetworkCollection.Select(p => p.name));
 
                 _dialog.SolysNetworkCollection.Clear();

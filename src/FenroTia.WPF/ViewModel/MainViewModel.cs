@@ -67,7 +67,7 @@ namespace FenroTia.WPF.ViewModel
                     {
                         CurrentViewModel = new SerialViewModel();
                     }
-                    ((SerialViewModel) CurrentViewModel).SolarSerial = value;
+                    ((SerialViewModel) CurrentViewModel).SolarSystem = value;
                 }
             }
         }

@@ -166,19 +166,19 @@ namespace FenroTia.WPF.ViewModel
             }
         }
 
-        private ISolarSystem _SolarSerial { get; set; }
+        private ISolarSystem _SolarSystem { get; set; }
 
-        public ISolarSystem SolarSerial
+        public ISolarSystem SolarSystem
         {
-            get { return _SolarSerial; }
+            get { return _SolarSystem; }
             set
             {
-                if (_SolarSerial != null)
+                if (_SolarSystem != null)
                 {
-                    _SolarSerial.PropertyChanged -= Event_PropertyChanged;
+                    _SolarSystem.PropertyChanged -= Event_PropertyChanged;
                 }
-                _SolarSerial = value;
-                if (_SolarSerial is SolarSerial)
+                _SolarSystem = value;
+                if (_SolarSystem is SolarSerial)
                 {
                     ((CommandsViewModel) CommandViewModel).CommandsVisible = "Visible";
                     CommandsVisible = "Visible";
@@ -188,8 +188,8 @@ namespace FenroTia.WPF.ViewModel
                     ((CommandsViewModel) CommandViewModel).CommandsVisible = "Collapsed";
                     CommandsVisible = "Collapsed";
                 }
-                RaisePropertyChanged("SolarSerial");
-                _SolarSerial.PropertyChanged += Event_PropertyChanged;
+                RaisePropertyChanged("SolarSystem");
+                _SolarSystem.PropertyChanged += Event_PropertyChanged;
                 RefreshButtonContent();
             }
         }
@@ -204,7 +204,7 @@ namespace FenroTia.WPF.ViewModel
 
         public SolarMessage SolarMessage
         {
-            get { return (SolarSerial != null) ? _SolarMessage : new SolarMessage(""); }
+            get { return (SolarSystem != null) ? _SolarMessage : new SolarMessage(""); }
             set
             {
                 _SolarMessage = value;
@@ -227,7 +227,7 @@ namespace FenroTia.WPF.ViewModel
 
         public SimpleSolarMessage SimpleSolarMessage
         {
-            get { return (SolarSerial != null) ? _SimpleSolarMessage : new SimpleSolarMessage(""); }
+            get { return (SolarSystem != null) ? _SimpleSolarMessage : new SimpleSolarMessage(""); }
             set
             {
                 Message = value;
@@ -290,12 +290,12 @@ namespace FenroTia.WPF.ViewModel
 
         public void ShowHostNameExecute()
         {
-            ((SolarSerial) SolarSerial).SendCommand(".show hostname;");
+            ((SolarSerial) SolarSystem).SendCommand(".show hostname;");
         }
 
         private void RefreshButtonContent()
         {
-            if (SolarSerial.SolarGD.ContinueReading)
+            if (SolarSystem.SolarGD.ContinueReading)
             {
                 btnStartStopContent = "Stop";
             }
@@ -309,14 +309,14 @@ namespace FenroTia.WPF.ViewModel
 
         public void StartStopExecute()
         {
-            if (SolarSerial.SolarGD.ContinueReading)
+            if (SolarSystem.SolarGD.ContinueReading)
             {
-                SolarSerial.SolarGD.StopReadingData();
+                SolarSystem.SolarGD.StopReadingData();
                 btnStartStopContent = "Start";
             }
             else
             {
-                bool result = SolarSerial.SolarGD.StartReadingData(false);
+                bool result = SolarSystem.SolarGD.StartReadingData(false);
                 if (result)
                 {
                     btnStartStopContent = "Stop";

@@ -38,7 +38,7 @@ namespace FenroTia.WPF.ViewModel
             AddSolysCancel = new RelayCommand(AddSolysCancelExecute, () => true);
         }
 
-        public void UpdateSerialList()
+        public void UpdateNetworkList()
         {
             try
             {

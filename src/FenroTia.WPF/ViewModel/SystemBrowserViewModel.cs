@@ -76,16 +76,16 @@ namespace FenroTia.WPF.ViewModel
         public void SelectUri()
         {
             MainViewModel mainViewModel = ServiceLocator.Current.GetInstance<MainViewModel>();
-            if (((SerialViewModel) mainViewModel.CurrentViewModel).SolarSerial.GetType() ==
+            if (((SerialViewModel) mainViewModel.CurrentViewModel).SolarSystem.GetType() ==
                 typeof (Model.SolarTcp))
             {
                 string serverName =
                     ((Infrastructure.Boundary.TcpClientConnection)
-                        ((Model.SolarTcp) ((SerialViewModel) mainViewModel.CurrentViewModel).SolarSerial).SolarGD).
+                        ((Model.SolarTcp) ((SerialViewModel) mainViewModel.CurrentViewModel).SolarSystem).SolarGD).
                         ServerName;
                 string serverIpAddress =
                     ((Infrastructure.Boundary.TcpClientConnection)
-                        ((Model.SolarTcp) ((SerialViewModel) mainViewModel.CurrentViewModel).SolarSerial).SolarGD).
+                        ((Model.SolarTcp) ((SerialViewModel) mainViewModel.CurrentViewModel).SolarSystem).SolarGD).
                         ServerIPAddress;
 
                 if (UriList.Any(x => x.SystemName == serverName))

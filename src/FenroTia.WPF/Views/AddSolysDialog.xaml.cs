@@ -47,7 +47,7 @@ namespace FenroTia.WPF.Views
                 var mainViewModel = ServiceLocator.Current.GetInstance<MainViewModel>();
                 _viewModel = new SolysSystemListViewModel(mainViewModel);
                 string zeroConfAddress = GeneralHelpers.ReadSetting("ZeroconfResolver.Protocol","_solysstatus._tcp.local");
-                _viewModel.UpdateSerialList();
+                _viewModel.UpdateNetworkList();
             };
             worker.RunWorkerCompleted += delegate
             {
