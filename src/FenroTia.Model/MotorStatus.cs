@@ -59,12 +59,12 @@ namespace FenroTia.Model
           return "";
         }
 
-        public List<string> getMotorFlags(string instrumentStatus)
+        public List<string> getMotorFlags(string motorStatus)
         {
             List<string> flags = new List<string>();
-            if (!String.IsNullOrEmpty(instrumentStatus))
+            if (!String.IsNullOrEmpty(motorStatus))
             {
-                string flagsCode = instrumentStatus.Substring(2, 2);
+                string flagsCode = motorStatus.Substring(2, 2);
                 if (!String.IsNullOrEmpty(flagsCode))
                 {
                     StatusFlags flagsCodeInt = (StatusFlags)Convert.ToUInt32(flagsCode, 16);

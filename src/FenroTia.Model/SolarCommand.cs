@@ -24,14 +24,14 @@ namespace FenroTia.Model
             error,
             data
         }
-        public System.Threading.Timer WaitResonseTimer { get; set; }
+        public System.Threading.Timer WaitResponseTimer { get; set; }
         public ResponseStatus responseStatus;
         public List<string> Response { get { return _Response; } }
 
         public SolarCommand(TimerCallback timerCallBack)
         {
             _Response = new List<string>();
-            WaitResonseTimer = new System.Threading.Timer(new TimerCallback(timerCallBack), this, 3000, 1000);
+            WaitResponseTimer = new System.Threading.Timer(timerCallBack, this, 3000, 1000);
         }
 
         public SolarCommand()
@@ -44,7 +44,7 @@ namespace FenroTia.Model
             bool isSolarCommand = false;
             if(command == ok)
             {
-                WaitResonseTimer.Dispose();
+                WaitResponseTimer.Dispose();
                 this.responseStatus = ResponseStatus.ok;
                 isSolarCommand = true;
 

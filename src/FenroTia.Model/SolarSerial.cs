@@ -44,7 +44,7 @@ namespace FenroTia.Model
         private void CommandResponseTask(Object timerObject)
         {
             this.OnPropertyChanged("SolarCommandResponseTimeOut");
-            ((SolarCommand)timerObject).WaitResonseTimer.Dispose();
+            ((SolarCommand)timerObject).WaitResponseTimer.Dispose();
         }
 
         public void Start()
