@@ -61,8 +61,7 @@ namespace FenroTia.Infrastructure.Boundary
       
         public bool CheckConnection()
         {
-            var retval = true;
-            return retval;
+            return true;
         }
 
         public void ChangeSerialSettings(int baudrate = 19200,
@@ -75,7 +74,6 @@ namespace FenroTia.Infrastructure.Boundary
             serialPort.DataBits = dataBits;
             serialPort.StopBits = stopBits;
             serialPort.Parity = parity;
-            serialPort.StopBits = stopBits;
 
             if (serialPort.IsOpen)
             {
@@ -98,13 +96,12 @@ namespace FenroTia.Infrastructure.Boundary
      
         public string SendCommand(string command)
         {
-            string dataReceived = "";
             if (!string.IsNullOrEmpty(command) && serialPort.IsOpen)
             {
 				serialPort.WriteLine(command);
             }
 
-            return dataReceived;
+            return "";
         }
 
     

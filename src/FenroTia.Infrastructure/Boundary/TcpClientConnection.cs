@@ -150,8 +150,8 @@ namespace FenroTia.Infrastructure.Boundary
                     var ipAddress = ConnectionFactory.GetNetworkIpAddress(serverName, "_solysstatus._tcp.local");
                     _serverIpAddress = !string.IsNullOrEmpty(ipAddress) ? ipAddress : "";
                 }
-                string ipAddressOrname = string.IsNullOrEmpty(_serverIpAddress) ? serverName : _serverIpAddress;
-                _tcpClient = new TcpClientWithTimeout(ipAddressOrname, port, 500).Connect();
+                string ipAddressOrName = string.IsNullOrEmpty(_serverIpAddress) ? serverName : _serverIpAddress;
+                _tcpClient = new TcpClientWithTimeout(ipAddressOrName, port, 500).Connect();
                 _thread = new Thread(ReadTcpPort);
                 ContinueReading = true;
                 _thread.Start();
@@ -177,7 +177,7 @@ namespace FenroTia.Infrastructure.Boundary
         /// </summary>
         public void ReadTcpPort()
         {
-            byte[] asyncReadbuffer = new byte[_tcpClient.ReceiveBufferSize];
+            byte[] readBuffer = new byte[_tcpClient.ReceiveBufferSize];
             NetworkStream tcpstream = _tcpClient.GetStream();
             tcpstream.ReadTimeout = 3000;
                
@@ -187,10 +187,10 @@ namespace FenroTia.Infrastructure.Boundary
             {
                 try
                 {
-                    var readbytes = tcpstream.Read(asyncReadbuffer, 0, asyncReadbuffer.Length);
+                    var readbytes = tcpstream.Read(readBuffer, 0, readBuffer.Length);
                     if (readbytes > 0)
                     {
-                        var message = received + Encoding.ASCII.GetString(asyncReadbuffer, 0, readbytes);
+                        var message = received + Encoding.ASCII.GetString(readBuffer, 0, readbytes);
                         while (message.IndexOf('\n') != -1)
                         {
                             var length = message.IndexOf('\n');

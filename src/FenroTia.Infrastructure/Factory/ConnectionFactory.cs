@@ -42,7 +42,7 @@ namespace FenroTia.Infrastructure.Factory
             var solarSystem = new SolarSerial(null) { Comport = portName, Name = "", Id = 0 };
             solarSystem.SolarGD = new SerialConnection(portName, baudrate, parity, databits, stopBits);
             // Subscribe solarsystem to the serial connection , this will syncronize all the inbound traffic form the solarcore
-            ((IObservable<string>)solarSystem.SolarGD).Subscribe(solarSystem);
+            solarSystem.SolarGD.Subscribe(solarSystem);
             solarSystem.Logger = new StandardLogger(portName);
             ((StandardLogger)solarSystem.Logger).level = logging ? Level.All : Level.Off;
             return solarSystem;
@@ -71,7 +71,7 @@ namespace FenroTia.Infrastructure.Factory
             var solarSystem = new SolarTcp(null) { Name = "",   Port =  serverName };
             solarSystem.SolarGD = new TcpClientConnection(serverName, serverIPAddress, port);
             // Subscribe solarsystem to the tcp connection , this will syncronize all the inbound traffic form the solarcore
-            ((IObservable<string>)solarSystem.SolarGD).Subscribe(solarSystem);
+            solarSystem.SolarGD.Subscribe(solarSystem);
         
             solarSystem.Logger = new StandardLogger(serverName);
             ((StandardLogger)solarSystem.Logger).level = logging ? Level.All : Level.Off;
@@ -98,7 +98,7 @@ namespace FenroTia.Infrastructure.Factory
   
         public static string GetNetworkIpAddress(string serverName, string protocol = ZeroconfProtocol)
         {
-            var ipAdress = "";
+            var ipAddress = "";
             // Find available solarsystems
             var timeoutvalue = GeneralHelpers.ReadSettingInt("ZeroconfResolver.Timeout", 2);
             var timeout = new System.TimeSpan(0, 0, timeoutvalue);
@@ -106,9 +106,9 @@ namespace FenroTia.Infrastructure.Factory
                 ZeroconfResolver.ResolveAsync(protocol, timeout, 2, 2000, null, new CancellationToken());
             if (hosts != null && hosts.Result != null && hosts.Result.Any(x => x.Id == serverName))
             {
-                ipAdress = hosts.Result.Single(x => x.Id == serverName).IPAddress;
+                ipAddress = hosts.Result.Single(x => x.Id == serverName).IPAddress;
             }
-            return ipAdress;
+            return ipAddress;
         }
  #endregion
     }

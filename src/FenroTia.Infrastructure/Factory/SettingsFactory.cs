@@ -233,10 +233,10 @@ namespace FenroTia.Infrastructure.Factory
             //
             // Load the solarsystems from the settings
 
-            var solarsSystems = GetSolarSystems();
+            var solysSettings = GetSolarSystems();
             bool logging = GetLogging();
 
-            foreach (var solSys in solarsSystems)
+            foreach (var solSys in solysSettings)
             {
                 if (solSys.SerialSettings != null)
                 {
