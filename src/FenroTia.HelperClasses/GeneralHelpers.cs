@@ -12,9 +12,7 @@ namespace FenroTia.HelperClasses
         {
             try
             {
-                var appSettings = ConfigurationManager.AppSettings;
-                string result = (appSettings[key] ?? "");
-                return result;
+                return ConfigurationManager.AppSettings[key] ?? "";
             }
             catch (ConfigurationErrorsException)
             {
@@ -26,9 +24,7 @@ namespace FenroTia.HelperClasses
         {
             try
             {
-                var appSettings = ConfigurationManager.AppSettings;
-                decimal result = Convert.ToDecimal(appSettings[key]);
-                return result;
+                return Convert.ToDecimal(ConfigurationManager.AppSettings[key]);
             }
             catch (ConfigurationErrorsException)
             {
@@ -40,9 +36,7 @@ namespace FenroTia.HelperClasses
         {
             try
             {
-                var appSettings = ConfigurationManager.AppSettings;
-                int result = Convert.ToInt32(appSettings[key]);
-                return result;
+                return Convert.ToInt32(ConfigurationManager.AppSettings[key]);
             }
             catch (ConfigurationErrorsException)
             {
@@ -52,15 +46,15 @@ namespace FenroTia.HelperClasses
 
         public static string GetDescription(Enum value)
         {
-            string value1 = "";
+            string description = "";
             if (value != null)
             {
                 FieldInfo fi = value.GetType().GetField(value.ToString());
                 DescriptionAttribute attribute = System.Attribute.GetCustomAttribute(fi, typeof(DescriptionAttribute)) as DescriptionAttribute;
-                value1 = (attribute == null) ? value.ToString() : attribute.Description;
+                description = (attribute == null) ? value.ToString() : attribute.Description;
             }
 
-            return value1;
+            return description;
         }
 
         public class LocalizedDescriptionAttribute : DescriptionAttribute

@@ -13,16 +13,16 @@ namespace FenroTia.Resources
 				return null;
 			}
 			GenericEnum<T>.CheckForEnum(input);
-			string text = GenericEnum<T>.RetrieveDescription(input);
-			if (text == null)
+			string description = GenericEnum<T>.RetrieveDescription(input);
+			if (description == null)
 			{
-				text = GenericEnum<T>.RetrieveLocalizedDescription(input);
-				if (text == null)
+				description = GenericEnum<T>.RetrieveLocalizedDescription(input);
+				if (description == null)
 				{
-					text = "";
+					description = "";
 				}
 			}
-			return text;
+			return description;
 		}
 		private static void CheckForEnum(T input)
 		{
@@ -52,24 +52,22 @@ namespace FenroTia.Resources
 			object[] customAttributes = type.GetCustomAttributes(typeof(LocalizedResourceAttribute), false);
 			if (customAttributes != null && 0 < customAttributes.Length)
 			{
-				Type type2 = ((LocalizedResourceAttribute)customAttributes[0]).Type;
-				string text = input.ToString();
+				Type resourceType = ((LocalizedResourceAttribute)customAttributes[0]).Type;
+				string resourceKey = input.ToString();
 				MemberInfo[] member = type.GetMember(input.ToString());
 				if (member != null && 0 < member.Length)
 				{
-					object[] customAttributes2 = member[0].GetCustomAttributes(typeof(LocalizedDescriptionAttribute), false);
-					if (customAttributes2 != null && 0 < customAttributes2.Length)
+					object[] descriptionAttributes = member[0].GetCustomAttributes(typeof(LocalizedDescriptionAttribute), false);
+					if (descriptionAttributes != null && 0 < descriptionAttributes.Length)
 					{
-						text = ((LocalizedDescriptionAttribute)customAttributes2[0]).Description;
+						resourceKey = ((LocalizedDescriptionAttribute)descriptionAttributes[0]).Description;
 					}
 					else
 					{
-						text = type.Name + "_" + member[0].Name;
+						resourceKey = type.Name + "_" + member[0].Name;
 					}
 				}
-				ResourceManager resourceManager = new ResourceManager(type2);
-				string @string = resourceManager.GetString(text);
-				return @string;
+				return new ResourceManager(resourceType).GetString(resourceKey);
 			}
 			return null;
 		}
