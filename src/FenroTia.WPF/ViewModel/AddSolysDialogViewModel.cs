@@ -10,7 +10,8 @@ using System.ComponentModel;
 using FenroTia.HelperClasses;
 using FenroTia.HelperClasses.Annotations;
 using FenroTia.Infrastructure.Boundary;
-using FenroTia.Infrastructure.Factory;using FenroTia.Model;
+using FenroTia.Infrastructure.Factory;
+using FenroTia.Model;
 using Zeroconf;
 
 namespace FenroTia.WPF.ViewModel
@@ -143,17 +144,17 @@ namespace FenroTia.WPF.ViewModel
             var solarTcpSystems =
                 ((MainViewModel) _viewModel).SolarController.SolarSystems.OfType<SolarTcp>();
 
-            var varValue = GeneralHelpers.ReadSetting("ZeroconfResolver.Protocol", "_solysstatus._tcp.local");
-            var x = ConnectionFactory.GetNetworkCollection(varValue); 
+            var protocol = GeneralHelpers.ReadSetting("ZeroconfResolver.Protocol", "_solysstatus._tcp.local");
+            var hosts = ConnectionFactory.GetNetworkCollection(protocol); 
 
-            if (x != null)
+            if (hosts != null)
             {
                 SolysNetworkCollectionTemp.Clear();
-                foreach (var serverName in x)
+                foreach (var host in hosts)
                 {
-                    if (!solarTcpSystems.Any(s => ((TcpClientConnection)s.SolarGD).ServerName == serverName.Id))
+                    if (!solarTcpSystems.Any(s => ((TcpClientConnection)s.SolarGD).ServerName == host.Id))
                     {
-                        SolysNetworkCollectionTemp.Add( new SolysSystemListViewModel.Port { ip = serverName.IPAddress, name = serverName.Id });
+                        SolysNetworkCollectionTemp.Add( new SolysSystemListViewModel.Port { ip = host.IPAddress, name = host.Id });
                     }
                 }
             }
@@ -169,10 +170,10 @@ namespace FenroTia.WPF.ViewModel
             var serialPortNames = SerialPort.GetPortNames();
             for (var s = 0; s < serialPortNames.Length; s++)
             {
-                var serialserialPort = serialPortNames[s];
-                if (!( serialPortGdSystems.Any(x => ((SerialConnection)x.SolarGD).PortName == serialserialPort)))
+                var serialPortName = serialPortNames[s];
+                if (!( serialPortGdSystems.Any(x => ((SerialConnection)x.SolarGD).PortName == serialPortName)))
                 {
-                    SerialPortNameCollection.Add(serialserialPort);
+                    SerialPortNameCollection.Add(serialPortName);
                 }
             }
         }
@@ -351,12 +352,12 @@ namespace FenroTia.WPF.ViewModel
                                                     try
                                                     {
                                                         SolysNetworkCollection.Clear();
-                                                        foreach (var a in SolysNetworkCollectionTemp)
+                                                        foreach (var port in SolysNetworkCollectionTemp)
                                                         {
                                                             SolysNetworkCollection.Add(new SolysSystemListViewModel.Port
                                                                                            {
-                                                                                               ip = a.ip,
-                                                                                               name = a.name
+                                                                                               ip = port.ip,
+                                                                                               name = port.name
                                                                                            });
                                                         }
                                                     }

@@ -47,11 +47,11 @@ namespace FenroTia.WPF.ViewModel
                 var availableSolysUnits = ConnectionFactory.GetNetworkCollection(zeroConfAddress);
                 if (availableSolysUnits != null)
                 {
-                    foreach (var serverName in availableSolysUnits)
+                    foreach (var host in availableSolysUnits)
                     {
-                        if (connectedSolysUnits.Any(s => ((Infrastructure.Boundary.TcpClientConnection) s.SolarGD).ServerName == serverName.Id))
+                        if (connectedSolysUnits.Any(s => ((Infrastructure.Boundary.TcpClientConnection) s.SolarGD).ServerName == host.Id))
                             continue;
-                        SolysNetworkCollection.Add(new Port() { ip = serverName.IPAddress, name = serverName.Id });
+                        SolysNetworkCollection.Add(new Port() { ip = host.IPAddress, name = host.Id });
                     }
                 }
             }

@@ -81,11 +81,11 @@ namespace FenroTia.WPF.ViewModel
             {
                 string serverName =
                     ((Infrastructure.Boundary.TcpClientConnection)
-                        ((Model.SolarTcp) ((SerialViewModel) mainViewModel.CurrentViewModel).SolarSystem).SolarGD).
+                        ((SerialViewModel) mainViewModel.CurrentViewModel).SolarSystem.SolarGD).
                         ServerName;
                 string serverIpAddress =
                     ((Infrastructure.Boundary.TcpClientConnection)
-                        ((Model.SolarTcp) ((SerialViewModel) mainViewModel.CurrentViewModel).SolarSystem).SolarGD).
+                        ((SerialViewModel) mainViewModel.CurrentViewModel).SolarSystem.SolarGD).
                         ServerIPAddress;
 
                 if (UriList.Any(x => x.SystemName == serverName))

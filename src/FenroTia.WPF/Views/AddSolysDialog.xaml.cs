@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Windows;
 using Microsoft.Practices.ServiceLocation;
 using FenroTia.WPF.ViewModel;
-using FenroTia.HelperClasses;
 using FenroTia.Infrastructure.Factory;
 
 namespace FenroTia.WPF.Views
@@ -20,7 +19,7 @@ namespace FenroTia.WPF.Views
             DataContext = context;
             context.OnAddSerialPort += OnAddSolys;
             context.OnAddTcpPort += OnAddSolys;
-            context.TcpServerName = "<Servername>";
+            context.TcpServerName = AddSolysDialogViewModel.ServerName;
             context.SolysNetworkCollection.Clear();
             context.SolysNetworkCollectionTemp.Clear();
             context.NewNetworkItem = string.Empty;
@@ -46,7 +45,6 @@ namespace FenroTia.WPF.Views
             {
                 var mainViewModel = ServiceLocator.Current.GetInstance<MainViewModel>();
                 _viewModel = new SolysSystemListViewModel(mainViewModel);
-                string zeroConfAddress = GeneralHelpers.ReadSetting("ZeroconfResolver.Protocol","_solysstatus._tcp.local");
                 _viewModel.UpdateNetworkList();
             };
             worker.RunWorkerCompleted += delegate
@@ -54,7 +52,7 @@ namespace FenroTia.WPF.Views
                 BusyBar.IsBusy = false;
                 _dialogBox = new SolysSystemList(_viewModel);
                 var dialogResult = _dialogBox.ShowDialog();
-                if (dialogResult.HasValue && dialogResult == true && dialogResult == true)
+                if (dialogResult.HasValue && dialogResult == true)
                 {
                     ((AddSolysDialogViewModel) DataContext).NewNetworkItem = _viewModel.SolysSelected.name;
                     ((AddSolysDialogViewModel) DataContext).SolysSelected = _viewModel.SolysSelected;
