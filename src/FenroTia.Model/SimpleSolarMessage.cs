@@ -17,11 +17,9 @@ namespace FenroTia.Model
 
         public bool AddMessage(string message)
         {
-            bool isSimpleSolarMessage = false;
             this._Message = message;
             this._SplittedMessage = message.Split(';');
-            isSimpleSolarMessage = (this.MessageType == _SimpleMessage); 
-            return isSimpleSolarMessage;
+            return (this.MessageType == _SimpleMessage);
         }
 
         public string MessageType

@@ -17,11 +17,9 @@ namespace FenroTia.Model
 
         public bool AddMessage(string message)
         {
-            bool isSolarMessage = false;
             this._Message = message;
             this._SplittedMessage = message.Split(';');
-            isSolarMessage = (this.MessageType == _ExtendedMessage);
-            return isSolarMessage;
+            return (this.MessageType == _ExtendedMessage);
         }
 
         public string MessageType

@@ -316,8 +316,7 @@ namespace FenroTia.WPF.ViewModel
             }
             else
             {
-                bool result = SolarSystem.SolarGD.StartReadingData(false);
-                if (result)
+                if (SolarSystem.SolarGD.StartReadingData(false))
                 {
                     btnStartStopContent = "Stop";
                 }

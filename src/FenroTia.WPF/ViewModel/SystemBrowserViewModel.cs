@@ -41,10 +41,9 @@ namespace FenroTia.WPF.ViewModel
         {
             get
             {
-                var result = (string.IsNullOrEmpty(_showContent))
+                return (string.IsNullOrEmpty(_showContent))
                     ? ""
                     : string.Format("Show {0} in the default web browser", _showContent);
-                return result;
             }
             set
             {
