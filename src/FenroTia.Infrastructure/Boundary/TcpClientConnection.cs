@@ -191,9 +191,9 @@ namespace FenroTia.Infrastructure.Boundary
                     if (readbytes > 0)
                     {
                         var message = received + Encoding.ASCII.GetString(readBuffer, 0, readbytes);
-                        while (message.IndexOf('\n') != -1)
+                        int length;
+                        while ((length = message.IndexOf('\n')) != -1)
                         {
-                            var length = message.IndexOf('\n');
                             var line = message.Substring(0, length);
                             message = message.Substring(length + 1);
                             if (!string.IsNullOrEmpty(line))
