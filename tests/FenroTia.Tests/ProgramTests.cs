@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using FenroTia.Infrastructure.Boundary;
 using FenroTia.Infrastructure.Factory;
 using FenroTia.Infrastructure.Loggers;
@@ -109,7 +112,10 @@ namespace FenroTia.Tests
         [Fact]
         public void AddSerialAddsSavesAndStartsTheTracker()
         {
+            var changed = new List<string>();
+            _dialog.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
             _dialog.SerialPortSelected = null;
+            Assert.Contains("SerialPortSelected", changed);
             _dialog.AddSerialPort.Execute(null);
             Assert.Single(_main.SolarSystems);
 
@@ -134,8 +140,13 @@ namespace FenroTia.Tests
                 Assert.Equal(new[] { "SOLYS-FOUND" }, list.SolysNetworkCollection.Select(p => p.name));
 
                 _dialog.SolysNetworkCollection.Clear();
+                var rebuilt = 0;
+                _dialog.SolysNetworkCollection.CollectionChanged += (sender, e) => rebuilt += e.Action == NotifyCollectionChangedAction.Reset ? 1 : 0;
                 _dialog.DropDownOpened.Execute(null);
+                _dialog.DropDownOpened.Execute(null); // opened again while the first search runs
                 Assert.True(TrackerEvents.Eventually(() => _dialog.SolysNetworkCollection.Any()));
+                Thread.Sleep(1000);
+                Assert.Equal(1, rebuilt);
                 var found = Assert.Single(_dialog.SolysNetworkCollection);
                 Assert.Equal(new[] { "SOLYS-FOUND", "127.0.0.1" }, new[] { found.name, found.ip });
 
@@ -147,6 +158,25 @@ namespace FenroTia.Tests
                 Assert.Equal("127.0.0.1", ((TcpClientConnection)tracker.SolarGD).ServerIPAddress);
                 Assert.True(TrackerEvents.Eventually(() => tracker.SolarMessage.HostName == "SOLYS-FOUND"));
                 _main.RemoveSolys.Execute(null);
+            }
+
+            // No network: both lists tell why they are empty
+            var route = SolysDeviceProcess.Start("ip", "route del 224.0.0.0/4 dev lo");
+            route.WaitForExit();
+            Assert.Equal(0, route.ExitCode);
+            try
+            {
+                _dialog.SolysNetworkCollection.Clear();
+                _dialog.DropDownOpened.Execute(null);
+                var list = new SolysSystemListViewModel(_main);
+                list.UpdateNetworkList();
+                Assert.Equal("Network is unreachable", list.Error);
+                Assert.True(TrackerEvents.Eventually(() => !_dialog.IsBusy));
+                Assert.Equal("Network is unreachable", _dialog.Error);
+            }
+            finally
+            {
+                SolysDeviceProcess.Start("ip", "route add 224.0.0.0/4 dev lo").WaitForExit();
             }
         }
 
@@ -244,6 +274,7 @@ namespace FenroTia.Tests
             var browser = (SystemBrowserViewModel)View.SystemBrowserViewModel;
             browser.BrowserTabItemSelected.Execute(null);
             Assert.Equal(new Uri("http://127.0.0.1/"), browser.BrowserFrameSource);
+            Assert.Equal("Show the SOLYS in the default web browser", browser.ShowContent);
 
             AddTcp("localhost", 15299);
             browser.BrowserTabItemSelected.Execute(null);

@@ -49,6 +49,9 @@ namespace FenroTia.WPF.ViewModel
         // busy indicator
         private bool _isBusy;
         private string _pleaseWait;
+
+        // network search error
+        private string _error;
         #endregion
 
         #region ctor
@@ -197,7 +200,7 @@ namespace FenroTia.WPF.ViewModel
             set
             {
                 _serialPortSelected = value;
-                RaisePropertyChanged("PortName");
+                RaisePropertyChanged("SerialPortSelected");
             }
         }
 
@@ -340,7 +343,7 @@ namespace FenroTia.WPF.ViewModel
         {
             var worker = new BackgroundWorker();
 
-            if (SolysNetworkCollection.Count == 0)
+            if (SolysNetworkCollection.Count == 0 && !IsBusy)
             {
                 worker.DoWork += (o, ea) =>
                                     {
@@ -349,6 +352,7 @@ namespace FenroTia.WPF.ViewModel
                 worker.RunWorkerCompleted += (o, ea) =>
                                                 {
                                                     IsBusy = false;
+                                                    Error = (ea.Error != null) ? ea.Error.GetBaseException().Message : null;
                                                     try
                                                     {
                                                         SolysNetworkCollection.Clear();
@@ -361,9 +365,10 @@ namespace FenroTia.WPF.ViewModel
                                                                                            });
                                                         }
                                                     }
-                                                    catch (Exception)
+                                                    catch (Exception e)
                                                     {
                                                         Console.WriteLine();
+                                                        Error = e.Message;
                                                     }
                                                     
                                                 };
@@ -377,7 +382,12 @@ namespace FenroTia.WPF.ViewModel
 
         public string Error
         {
-            get { return null; }
+            get { return _error; }
+            set
+            {
+                _error = value;
+                RaisePropertyChanged("Error");
+            }
         }
 
         #endregion

@@ -58,6 +58,7 @@ namespace FenroTia.WPF.ViewModel
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
+                Error = e.GetBaseException().Message;
             }
         }
 
@@ -90,9 +91,16 @@ namespace FenroTia.WPF.ViewModel
             }
         }
 
+        private string _error;
+
         public string Error
         {
-            get { return null; }
+            get { return _error; }
+            set
+            {
+                _error = value;
+                RaisePropertyChanged("Error");
+            }
         }
 
         public string this[string columnName]

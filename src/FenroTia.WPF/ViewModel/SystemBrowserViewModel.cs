@@ -13,7 +13,7 @@ namespace FenroTia.WPF.ViewModel
         {
             BrowserTabItemSelected = new RelayCommand(BrowserTabItemExecuted, () => true);
             UriList = new List<SystemBrowser>();
-            ShowContent = "Show the SOLYS in default Webbrowser";
+            ShowContent = "the SOLYS";
         }
 
         private System.Uri _browserFrameSource;

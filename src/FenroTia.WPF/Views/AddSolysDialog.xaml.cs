@@ -23,6 +23,7 @@ namespace FenroTia.WPF.Views
             context.SolysNetworkCollection.Clear();
             context.SolysNetworkCollectionTemp.Clear();
             context.NewNetworkItem = string.Empty;
+            context.Error = null;
             context.OnAddSolysCancel += OnAddSolys;
             context.UpdateSerialList();
             InitializeComponent();
