@@ -12,7 +12,7 @@ namespace FenroTia.Model
 
         public SimpleSolarMessage(string message = "")
         {
-            _SplittedMessage = new string[] { };
+            AddMessage(message);
         }
 
         public bool AddMessage(string message)

@@ -12,7 +12,7 @@ namespace FenroTia.Model
 
         public SolarMessage(string message = "")
         {
-            _SplittedMessage = new string[] { };
+            AddMessage(message);
         }
 
         public bool AddMessage(string message)

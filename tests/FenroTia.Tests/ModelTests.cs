@@ -35,6 +35,10 @@ namespace FenroTia.Tests
             Assert.False(simple.AddMessage(".status=0;SOLYS1;2026-12-10;"));
             Assert.Equal("", simple.HostName);
             Assert.Equal("", simple.StatusCode);
+
+            // The line handed to the constructor is decoded as by AddMessage
+            Assert.Equal("0000F1", new SolarMessage(Extended).ZenithMotorStatus);
+            Assert.Equal("44", new SimpleSolarMessage(Simple).StatusCode);
         }
 
         [Fact]
