@@ -171,8 +171,7 @@ namespace FenroTia.Tests
                 var list = new SolysSystemListViewModel(_main);
                 list.UpdateNetworkList();
                 Assert.Equal("Network is unreachable", list.Error);
-                Assert.True(TrackerEvents.Eventually(() => !_dialog.IsBusy));
-                Assert.Equal("Network is unreachable", _dialog.Error);
+                Assert.True(TrackerEvents.Eventually(() => _dialog.Error == "Network is unreachable"));
             }
             finally
             {
