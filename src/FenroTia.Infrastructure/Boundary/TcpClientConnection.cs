@@ -239,6 +239,8 @@ namespace FenroTia.Infrastructure.Boundary
             }
             else
             {
+                tcpstream.Close();
+                _tcpClient.Close();
                 Exception e = new Exception("Tcpclient connection has been closed unexpectedly");
                 foreach (var observer in observers)
                 {
